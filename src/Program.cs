@@ -1,0 +1,55 @@
+using System;
+using System.Windows.Forms;
+
+namespace AppCopy
+{
+    static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            #region 设定启动参数
+
+            string updateType = "AppClient";
+
+            if (args.Length > 0)
+            {
+                for (int i = 0; i < args.Length; i++)
+                {
+                    // Matching is case-insensitive and anywhere in the argument, so "-workmode"
+                    // must come before the generic "-" branch; Replace below is case-sensitive, so
+                    // a differently cased flag stays in the value.
+                    if (args[i].IndexOf("-workmode", StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    {
+                        GolbalSet.ValdalorUser = args[i].Replace("-workmode", "").Trim();
+                    }
+                    else if (args[i].IndexOf("-crm", StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    {
+                        GolbalSet.IsCRM = true; 
+                    }
+                    else if (args[i].StartsWith("-"))
+                    {
+                        // Expects "-user@pass": the leading dash is dropped from the part before
+                        // '@'. Without an '@', reading element [1] below throws.
+                        GolbalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1, args[i].Split('@')[0].Trim().Length - 1);
+                        GolbalSet.LoginPass = args[i].Split('@')[1].Trim();
+                    }
+                    else
+                    {
+                        // Any argument without a dash picks the application; the last such
+                        // argument wins.
+                        updateType = args[i];
+                    }
+                }
+            }
+            #endregion
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Form1(updateType));
+        }
+    }
+}
