@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace AppCopy
@@ -20,11 +21,10 @@ namespace AppCopy
                 for (int i = 0; i < args.Length; i++)
                 {
                     // Matching is case-insensitive and anywhere in the argument, so "-workmode"
-                    // must come before the generic "-" branch; Replace below is case-sensitive, so
-                    // a differently cased flag stays in the value.
+                    // must come before the generic "-" branch; the flag is taken out in any casing.
                     if (args[i].IndexOf("-workmode", StringComparison.CurrentCultureIgnoreCase) >= 0)
                     {
-                        GolbalSet.ValdalorUser = args[i].Replace("-workmode", "").Trim();
+                        GolbalSet.ValdalorUser = Regex.Replace(args[i], "-workmode", "", RegexOptions.IgnoreCase).Trim();
                     }
                     else if (args[i].IndexOf("-crm", StringComparison.CurrentCultureIgnoreCase) >= 0)
                     {

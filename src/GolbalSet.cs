@@ -1,0 +1,16 @@
+namespace AppCopy
+{
+	/// <summary>
+	/// 全局设置：Program.Main 按启动参数设定，Form1 重启主程序时读取。
+	/// </summary>
+	public static class GolbalSet
+	{
+		public static string ValdalorUser = "";
+
+		public static string LoginUser = "";
+
+		public static string LoginPass = "";
+
+		public static bool IsCRM;
+	}
+}
