@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -145,9 +146,10 @@ namespace AppCopy.Tests
 			Exec("xdotool", "mousemove " + x + " " + y + " click 1");
 		}
 
+		private static readonly Dictionary<string, string> metadata = typeof(Layout).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().ToDictionary(a => a.Key, a => a.Value);
+
 		private static string Output(string project, string file = "")
 		{
-			var metadata = typeof(Layout).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().ToDictionary(a => a.Key, a => a.Value);
 			return Path.Combine(metadata["RepoDir"], project, "bin", metadata["Configuration"], "net48", file);
 		}
 
