@@ -2,7 +2,7 @@
 # 启动 AppCopy：在 $LAYOUT（默认 /tmp/appcopy）布置主程序的文件夹 App/ 与它的 Update/、windir/ 和
 # 注册表（MONO_REGISTRY_PATH 指向 registry/，不动本机的），然后在 Update/ 里用 Mono 启动 AppCopy，
 # 参数照传，例如 bash start.sh -crm -workmodeBoss -alice@secret。放在参数前的选项：
-#   --missing dev|net|webview2  缺这个组件（.NET 为 4.0.30319），安装程序由本机的更新服务器提供
+#   --missing dev|net|webview2  缺这个组件（.NET 为 4.0.30319），安装程序由本机的更新服务器提供；缺几个用逗号隔开
 #   --no-installer              更新服务器上没有安装程序
 #   --fail-copy                 Update/Data.dll 复制不过去（主文件夹里的 Data.dll 指向不存在的文件夹）
 set -e
@@ -37,11 +37,11 @@ if [ -n "$failcopy" ]; then
 	ln -s /nonexistent/folder/Data.dll "$L/App/Data.dll"
 	echo new > "$L/App/Update/Data.dll"
 fi
-[ "$missing" = dev ] || mkdir -p "$L/windir/assembly/GAC_MSIL/DevExpress.Data.v17.2"
+[[ $missing == *dev* ]] || mkdir -p "$L/windir/assembly/GAC_MSIL/DevExpress.Data.v17.2"
 net=4.8.04084
-[ "$missing" = net ] && net=4.0.30319
+[[ $missing == *net* ]] && net=4.0.30319
 webview2='k.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}").SetValue("name", "Microsoft Edge WebView2 Runtime");'
-[ "$missing" = webview2 ] && webview2=
+[[ $missing == *webview2* ]] && webview2=
 export MONO_REGISTRY_PATH=$L/registry
 csharp -e "var k = Microsoft.Win32.Registry.LocalMachine; k.CreateSubKey(@\"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\").SetValue(\"Version\", \"$net\"); $webview2"
 if [ -n "$installer" ]; then

@@ -33,9 +33,9 @@ namespace AppCopy
                     else if (args[i].StartsWith("-"))
                     {
                         // Expects "-user@pass": the leading dash is dropped from the part before
-                        // '@'. Without an '@', reading element [1] below throws.
+                        // '@'. Without an '@', the password is empty.
                         GolbalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1, args[i].Split('@')[0].Trim().Length - 1);
-                        GolbalSet.LoginPass = args[i].Split('@')[1].Trim();
+                        GolbalSet.LoginPass = args[i].Contains("@") ? args[i].Split('@')[1].Trim() : "";
                     }
                     else
                     {

@@ -30,9 +30,9 @@ namespace AppCopy.Tests
 
 		private int port;
 
-		/// <param name="missing">缺的组件：dev、net（4.0.30319）或 webview2</param>
+		/// <param name="missing">缺的组件：dev、net（4.0.30319）或 webview2，缺几个用逗号隔开</param>
 		/// <param name="mainName">主程序替身的名称，null 为没有主程序</param>
-		public Layout(string missing = null, string mainName = "AppClient")
+		public Layout(string missing = "", string mainName = "AppClient")
 		{
 			App = Path.Combine(Root, "App");
 			Update = Path.Combine(App, "Update");
@@ -50,12 +50,12 @@ namespace AppCopy.Tests
 			File.WriteAllText(Path.Combine(App, "runtimes", "old.txt"), "old");
 			File.WriteAllText(Path.Combine(Update, "runtimes", "new.txt"), "new");
 			File.WriteAllText(Path.Combine(Update, "runtimes.rar"), "new");
-			if (missing != "dev")
+			if (!missing.Contains("dev"))
 				Directory.CreateDirectory(GacFolder);
 			string script = Path.Combine(Root, "registry.cs");
 			File.WriteAllText(script, "var k = Microsoft.Win32.Registry.LocalMachine;\n"
-				+ "k.CreateSubKey(@\"" + NetKey + "\").SetValue(\"Version\", \"" + (missing == "net" ? "4.0.30319" : "4.8.04084") + "\");\n"
-				+ (missing == "webview2" ? "" : "k.CreateSubKey(@\"" + WebView2Key + "\").SetValue(\"name\", \"Microsoft Edge WebView2 Runtime\");\n"));
+				+ "k.CreateSubKey(@\"" + NetKey + "\").SetValue(\"Version\", \"" + (missing.Contains("net") ? "4.0.30319" : "4.8.04084") + "\");\n"
+				+ (missing.Contains("webview2") ? "" : "k.CreateSubKey(@\"" + WebView2Key + "\").SetValue(\"name\", \"Microsoft Edge WebView2 Runtime\");\n"));
 			Exec("csharp", script, Root);
 		}
 

@@ -13,6 +13,7 @@ namespace AppCopy.Tests
 		[InlineData("dev")]
 		[InlineData("net")]
 		[InlineData("webview2")]
+		[InlineData("dev,net,webview2")]
 		public void MissingPrerequisiteIsFetchedAndInstalledThenUpdateApplied(string missing)
 		{
 			using (var layout = new Layout(missing))
@@ -22,7 +23,7 @@ namespace AppCopy.Tests
 				layout.RunToExit("-crm");
 
 				Assert.True(Directory.Exists(layout.GacFolder));
-				Assert.Equal(missing == "net" ? "4.5.51209" : "4.8.04084", layout.RegistryValue(Layout.NetKey, "Version"));
+				Assert.Equal(missing.Contains("net") ? "4.5.51209" : "4.8.04084", layout.RegistryValue(Layout.NetKey, "Version"));
 				Assert.Equal("Microsoft Edge WebView2 Runtime", layout.RegistryValue(Layout.WebView2Key, "name"));
 				Assert.Equal(new[] { "AppClient.exe -crm" }, layout.Started);
 				Assert.Equal("new", File.ReadAllText(Path.Combine(layout.App, "Client.dll")));

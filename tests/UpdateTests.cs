@@ -40,6 +40,17 @@ namespace AppCopy.Tests
 		}
 
 		[Fact]
+		public void UserWithoutPasswordIsPassedOnWithEmptyPassword()
+		{
+			using (var layout = new Layout())
+			{
+				layout.RunToExit("-alice");
+
+				Assert.Equal(new[] { "AppClient.exe -alice@" }, layout.Started);
+			}
+		}
+
+		[Fact]
 		public void ArgumentWithoutDashPicksTheMainProgram()
 		{
 			using (var layout = new Layout(mainName: "MyApp"))
