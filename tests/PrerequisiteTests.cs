@@ -4,7 +4,7 @@ using Xunit;
 namespace AppCopy.Tests
 {
 	/// <summary>
-	/// 缺一个组件时，AppCopy 从更新服务器取它的安装程序、运行、再查一次，然后更新；取不到就停在窗口上。
+	/// 缺组件时，AppCopy 从更新服务器依次取各自的安装程序、运行、再查一次，都装上后更新；取不到就停在窗口上。
 	/// </summary>
 	[Collection("AppCopy")]
 	public class PrerequisiteTests
