@@ -24,18 +24,18 @@ namespace AppCopy
                     // must come before the generic "-" branch; the flag is taken out in any casing.
                     if (args[i].IndexOf("-workmode", StringComparison.CurrentCultureIgnoreCase) >= 0)
                     {
-                        GolbalSet.ValdalorUser = Regex.Replace(args[i], "-workmode", "", RegexOptions.IgnoreCase).Trim();
+                        GlobalSet.WorkMode = Regex.Replace(args[i], "-workmode", "", RegexOptions.IgnoreCase).Trim();
                     }
                     else if (args[i].IndexOf("-crm", StringComparison.CurrentCultureIgnoreCase) >= 0)
                     {
-                        GolbalSet.IsCRM = true; 
+                        GlobalSet.IsCRM = true; 
                     }
                     else if (args[i].StartsWith("-"))
                     {
                         // Expects "-user@pass": the leading dash is dropped from the part before
                         // '@'. Without an '@', the password is empty.
-                        GolbalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1, args[i].Split('@')[0].Trim().Length - 1);
-                        GolbalSet.LoginPass = args[i].Contains("@") ? args[i].Split('@')[1].Trim() : "";
+                        GlobalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1, args[i].Split('@')[0].Trim().Length - 1);
+                        GlobalSet.LoginPass = args[i].Contains("@") ? args[i].Split('@')[1].Trim() : "";
                     }
                     else
                     {
