@@ -34,7 +34,7 @@ namespace AppCopy
                     {
                         // Expects "-user@pass": the leading dash is dropped from the part before
                         // '@'. Without an '@', the password is empty.
-                        GlobalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1, args[i].Split('@')[0].Trim().Length - 1);
+                        GlobalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1);
                         GlobalSet.LoginPass = args[i].Contains("@") ? args[i].Split('@')[1].Trim() : "";
                     }
                     else
