@@ -34,8 +34,9 @@ namespace AppCopy
                     {
                         // Expects "-user@pass": the leading dash is dropped from the part before
                         // '@'. Without an '@', the password is empty.
-                        GlobalSet.LoginUser = args[i].Split('@')[0].Trim().Substring(1);
-                        GlobalSet.LoginPass = args[i].Contains("@") ? args[i].Split('@')[1].Trim() : "";
+                        string[] login = args[i].Split('@');
+                        GlobalSet.LoginUser = login[0].Trim().Substring(1);
+                        GlobalSet.LoginPass = login.Length > 1 ? login[1].Trim() : "";
                     }
                     else
                     {
